@@ -45,15 +45,13 @@ public class DialogSystem : MonoBehaviour
                 return;
             }
 
-            if(Input.touchCount > 0) {
+            if(canTap == true) {
                 canTap = false;
                 // Each touch either shows the next line or switches the flag that skips the typing
                 // of the current one.
                 if(textFinished && !cancelTyping) {
                     StartCoroutine(SetTextUI());
                 } else if (!textFinished) {
-                    // While the touch is held this flips on every frame, so whether typing gets
-                    // skipped depends on how many frames the touch lasts.
                     cancelTyping = !cancelTyping;
                 }
             }

@@ -22,11 +22,11 @@ public class Goal1 : MonoBehaviour
             collision.gameObject.GetComponent<PlayerAnimation>().enabled = false;
             Boy.SetActive(true);
             tips.text = "感谢游玩~";
+            canTalk = cancanTalk;
         }
     }
 
     private void Update() {
-        // canTalk is never set to true in this class.
         if(Input.touchCount > 0 && canTalk == true) {
             tips.text = "";
             Panel.SetActive(true);
