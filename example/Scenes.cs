@@ -152,7 +152,7 @@ public static class Scenes
         GameObject spring = Make("Spring", 44, 0.25f, room.transform);
         Box<BoxCollider2D>(spring, 1, 0.5f, true);
         spring.AddComponent<Animator>();
-        spring.AddComponent<Spring>().givenForce = 15;
+        spring.AddComponent<Spring>().givenForce = 20;
         return room;
     }
 
