@@ -88,7 +88,7 @@ public static class Host
         if (GameManager.instance != null)
         {
             foreach (GameObject p in GameManager.instance.Player)
-                screen.AppendLine($"{p.name} at {(Vector2)p.transform.position} alpha {p.GetComponent<SpriteRenderer>().material.color.a} {(p.GetComponent<PlayerMovement>().isDead ? "dead" : "alive")}");
+                screen.AppendLine($"{p.name} at {(Vector2)p.transform.position} alpha {p.GetComponent<SpriteRenderer>().material.color.a} {(p.GetComponent<PlayerMovement>().isDead ? "dead" : "alive")} {State(p)}");
             Spike spike = Object.FindObjectOfType<Spike>();
             Switchs platform = Object.FindObjectOfType<Switchs>();
             screen.AppendLine($"spikes alpha {spike.GetComponent<SpriteRenderer>().material.color.a}  platforms alpha {platform.GetComponent<UnityEngine.Tilemaps.TilemapRenderer>().material.color.a}  camera at {(Vector2)Object.FindObjectOfType<CameraFollow>().transform.position}");
@@ -105,8 +105,16 @@ public static class Host
         Image image = go.GetComponent<Image>();
         if (image != null && image.overrideSprite != null) label += $"[{image.overrideSprite.name}]";
         if (go.GetComponent<RectTransform>() is RectTransform rect) label += $"[{rect.sizeDelta.x}x{rect.sizeDelta.y}]";
+        if (State(go) is string state) label += $"({state})";
         Button button = go.GetComponent<Button>();
         if (button != null && !button.enabled) label += "(disabled)";
         return label;
+    }
+
+    /// <summary>The animation state an enabled Animator plays, or null.</summary>
+    public static string State(GameObject go)
+    {
+        Animator anim = go.GetComponent<Animator>();
+        return anim != null && anim.enabled ? Scenes.states.FirstOrDefault(s => anim.GetCurrentAnimatorStateInfo(0).IsName(s)) : null;
     }
 }

@@ -16,6 +16,8 @@ public static class Scenes
     public const int groundLayer = 8;
     /// <summary>The panels, buttons and effects that the screen lists while they are active.</summary>
     public static readonly List<GameObject> shown = new List<GameObject>();
+    /// <summary>The animation states that the scenes' clips and scripts play.</summary>
+    public static readonly string[] states = { "jump", "dead", "idle", "SpringOn", "itemMove", "PauseShow", "PauseClose" };
 
     public static void Register()
     {
@@ -131,6 +133,7 @@ public static class Scenes
         Box<BoxCollider2D>(item, 1, 4, true);
         item.AddComponent<Animator>();
         item.AddComponent<ItemMove>();
+        shown.Add(item);
     }
 
     /// <summary>A 50-unit room: ground, a switching platform over a gap, a spike and a spring.</summary>

@@ -25,8 +25,6 @@ public class JobTests
     static Rigidbody2D Body => Player(0).GetComponent<Rigidbody2D>();
     static float Alpha(GameObject c) => c.GetComponent<SpriteRenderer>().material.color.a;
     static int Scene => SceneManager.GetActiveScene().buildIndex;
-    static string State(GameObject c) => new[] { "jump", "dead", "idle", "SpringOn", "itemMove", "PauseShow", "PauseClose" }
-        .FirstOrDefault(s => c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(s));
 
     /// <summary>Runs frames until the first player has run to x.</summary>
     static void RunTo(float x)
@@ -70,7 +68,7 @@ public class JobTests
         Play("tap right");
         Assert.True(Body.velocity.y > 10);
         Assert.Equal(4, Body.gravityScale);
-        Assert.Equal("jump", State(Player(0)));
+        Assert.Equal("jump", Host.State(Player(0)));
         GameObject dust = Player(0).GetComponent<PlayerMovement>().dust;
         Assert.True(dust.activeSelf);
         Assert.Equal(Player(0).transform.position.x - 0.1f, dust.transform.position.x, 0.2f);
@@ -147,7 +145,7 @@ public class JobTests
         UIManager ui = UIManager.instance;
         Image menu = ui.PauseMenu.GetComponent<Image>();
         Play("esc");
-        Assert.Equal("PauseShow", State(ui.PauseMenu));
+        Assert.Equal("PauseShow", Host.State(ui.PauseMenu));
         Assert.Equal(1, Time.timeScale);
         Play("wait 13");
         Assert.Equal("Menu_Space", menu.overrideSprite.name);
@@ -155,7 +153,7 @@ public class JobTests
         Assert.Equal(0, Time.timeScale);
         Play("click Btn_Resume");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("PauseClose", State(ui.PauseMenu));
+        Assert.Equal("PauseClose", Host.State(ui.PauseMenu));
         Play("wait 13");
         Assert.False(ui.PauseMenu.activeSelf);
 
@@ -216,7 +214,7 @@ public class JobTests
         DialogSystem dialog = ReachFinalGoal();
         Goal1 goal = Object.FindObjectOfType<Goal1>();
         Assert.Equal(0, Body.velocity.x);
-        Assert.Equal("idle", State(Player(0)));
+        Assert.Equal("idle", Host.State(Player(0)));
         Assert.False(Player(0).GetComponent<PlayerMovement>().enabled);
         Assert.False(Player(0).GetComponent<PlayerAnimation>().enabled);
         Assert.True(goal.Boy.activeSelf);
@@ -246,8 +244,8 @@ public class JobTests
         StartLevel();
         RunTo(73);
         Spring spring = Object.FindObjectOfType<Spring>();
-        for (int i = 0; i < 10 && State(spring.gameObject) != "SpringOn"; i++) Play("wait 1");
-        Assert.Equal("SpringOn", State(spring.gameObject));
+        for (int i = 0; i < 10 && Host.State(spring.gameObject) != "SpringOn"; i++) Play("wait 1");
+        Assert.Equal("SpringOn", Host.State(spring.gameObject));
         Assert.Equal(20, Body.velocity.y);
         Assert.Equal(10, Body.velocity.x);
         Assert.Equal(4, Body.gravityScale);
@@ -279,7 +277,7 @@ public class JobTests
         Assert.False(item.GetComponent<Animator>().enabled);
         StartLevel();
         Assert.True(item.GetComponent<Animator>().enabled);
-        Assert.Equal("itemMove", State(item.gameObject));
+        Assert.Equal("itemMove", Host.State(item.gameObject));
     }
 
     [Fact]
