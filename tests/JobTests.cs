@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
@@ -199,10 +198,13 @@ public class JobTests
         Assert.Equal(2, Scene);
     }
 
-    /// <summary>Reaches the final goal of level 5 through the pause menu's level list.</summary>
+    /// <summary>Starts level 5 through the pause menu's level list.</summary>
+    static void StartLastLevel() => Play("key", "esc", "wait 13", "click Btn_ChooseLevel", "wait 6", "click Btn_Level5", "wait 150");
+
+    /// <summary>Runs level 5 to its final goal.</summary>
     static DialogSystem ReachFinalGoal()
     {
-        Play("key", "esc", "wait 13", "click Btn_ChooseLevel", "wait 6", "click Btn_Level5", "wait 150");
+        StartLastLevel();
         RunTo(354);
         Play("wait 2");
         return Object.FindObjectOfType<Goal1>().Panel.GetComponent<DialogSystem>();
@@ -292,7 +294,8 @@ public class JobTests
     [Fact]
     public void FinalGoal_ATapBeforeTheGoalOpensNothing()
     {
-        Play("key", "esc", "wait 13", "click Btn_ChooseLevel", "wait 6", "click Btn_Level5", "wait 150", "tap right", "wait 60");
+        StartLastLevel();
+        Play("tap right", "wait 60");
         Goal1 goal = Object.FindObjectOfType<Goal1>();
         Assert.False(goal.Panel.activeSelf);
         Assert.False(goal.Boy.activeSelf);
