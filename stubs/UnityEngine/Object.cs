@@ -62,8 +62,7 @@ namespace UnityEngine
                         else if (value != null && map.TryGetValue(value, out object mapped)) f.SetValue(o, mapped);
                     }
             }
-            foreach (object o in map.Values)
-                if (o is GameObject go && go.transform.parent == null && go.activeSelf) Engine.Activate(go);
+            if (copy.activeSelf) Engine.Activate(copy);
             return copy as T;
         }
 
