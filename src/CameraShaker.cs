@@ -34,6 +34,7 @@ public class CameraShaker : MonoBehaviour
             // 0.
             yield return null;
         }
+        transform.position = originalPos;
 
         if (counter > shakeDuration)
         {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Slows the player at the goal and shows the level-complete panel unless this is taken to be the
-/// last level.
+/// Slows the player at the goal and shows the level-complete panel unless this is the last level of
+/// the build.
 /// </summary>
 public class Goal : MonoBehaviour
 {
@@ -12,9 +12,8 @@ public class Goal : MonoBehaviour
         {
             collision.gameObject.GetComponent<PlayerMovement>().speed = 0.1f;
             Debug.Log(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
-            Debug.Log(UnityEngine.SceneManagement.SceneManager.sceneCount-1);
-            // sceneCount counts the scenes that are loaded, not those in the build.
-            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != UnityEngine.SceneManagement.SceneManager.sceneCount-1){
+            Debug.Log(UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings-1);
+            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings-1){
                 UIManager.instance.LevelComplete.SetActive(true);
                 // Setting isGoalShow blocks jump, swap and pause input from here on.
                 GameManager.instance.isGoalShow = true;

@@ -45,10 +45,13 @@ public class UIManager : MonoBehaviour
         // Realtime wait: by the time the menu is opened again, timeScale has already been set to
         // 0.
         yield return new WaitForSecondsRealtime(0.21f);
+        // Closed again during the show animation: the close has already restored time.
+        if (GameManager.instance.isPauseShow == false) yield break;
         // The background is swapped only after the 0.21-second show animation.
         PauseMenu.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("UI/Menu_Space");
         PausePanel.SetActive(true);
         LevelPanel.SetActive(false);
+        StaffPanel.SetActive(false);
         // Time stops only at the end, so the menu animation and the wait can play out first.
         Time.timeScale = 0;
     }
@@ -60,8 +63,10 @@ public class UIManager : MonoBehaviour
         GameManager.instance.isLevelShow = false;
         PauseMenu.GetComponent<Animator>().Play("PauseClose", 0, 0);
         yield return new WaitForSecondsRealtime(0.21f);
-        // Deactivated after the close animation so that it can play out.
-        PauseMenu.SetActive(false);
+        // Deactivated after the close animation so that it can play out, unless the menu was opened
+        // again meanwhile.
+        if (GameManager.instance.isPauseShow == false)
+            PauseMenu.SetActive(false);
     }
 
     public IEnumerator OpenLevelMenu()

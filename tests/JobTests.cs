@@ -155,8 +155,14 @@ public class JobTests
         Assert.Equal("PauseClose", Host.State(ui.PauseMenu));
         Play("wait 13");
         Assert.False(ui.PauseMenu.activeSelf);
+        Play("esc", "wait 6", "esc", "wait 13");
+        Assert.False(ui.PauseMenu.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Play("click Btn_Pause", "wait 13", "click Btn_Resume", "wait 6", "click Btn_Pause", "wait 13");
+        Assert.True(ui.PauseMenu.activeSelf);
+        Assert.Equal(0, Time.timeScale);
 
-        Play("click Btn_Pause", "wait 13", "click Btn_ChooseLevel");
+        Play("click Btn_ChooseLevel");
         Assert.Equal("Menu_Loading", menu.overrideSprite.name);
         Play("wait 6");
         Assert.True(ui.LevelPanel.activeSelf);
@@ -231,10 +237,12 @@ public class JobTests
         Assert.Equal("We ", dialog.textLabel.text);
         Play("tap right", "wait 4");
         Assert.Equal("We ran the whole way together.", dialog.textLabel.text);
-        Play("tap right", "wait 120", "tap right", "wait 120");
+        Play("tap right", "wait 120");
+        Hold(600);
         Assert.Equal("<color=#FE1CA8>Rik</color><color=#00bfff>ki</color>", dialog.Name.text);
         Assert.Equal("Thank you for playing!", dialog.textLabel.text);
-        Play("tap right", "wait 50");
+        // The first tap's end lifts the held touch.
+        Play("tap right", "tap right", "wait 50");
         Assert.Equal(5, Scene);
         Play("wait 10");
         Assert.Equal(0, Scene);
@@ -366,7 +374,7 @@ public class JobTests
         Assert.Equal(0, Alpha(Player(0)));
     }
 
-    /// <summary>Holds a lower touch at x for 80 frames, long enough to land from a jump.</summary>
+    /// <summary>Holds a lower touch at x for 80 frames, long enough to land from a jump or type a line.</summary>
     static void Hold(float x)
     {
         for (int i = 0; i < 80; i++)
