@@ -86,7 +86,7 @@ public class DialogSystem : MonoBehaviour
                 index ++;
                 break;
         }
-        // Stops at Length-1, and line 190 writes the full line afterwards.
+        // Stops at Length-1; the full line is written after the loop.
         for (int letter = 0; letter < txtList[index].Length-1; letter ++)
         {
             // With cancelTyping set, the loop goes on without waiting, so the full line appears at
