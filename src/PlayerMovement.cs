@@ -193,7 +193,6 @@ public class PlayerMovement : MonoBehaviour
         {
             Debug.Log("Dead");
             isDead = true;
-            isDead = true;
             speed = 0f;
         }
     }
