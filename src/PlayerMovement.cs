@@ -21,7 +21,7 @@ public class PlayerMovement : MonoBehaviour
     /// <summary>
     /// Falling to or below this height, -5, counts as death.
     /// </summary>
-    float Y;
+    float deathHeight;
 
     [Header("Ground Check")]
     public Transform groundCheck;
@@ -45,19 +45,19 @@ public class PlayerMovement : MonoBehaviour
 
     void Start()
     {
-        Y = -5;
+        deathHeight = -5;
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
         sprite = GetComponent<SpriteRenderer>();
         isAnimDone = false;
         // Toggles once at start, so the Inspector value is inverted: false makes the player
         // opaque.
-        SetAlphaAndCollision(ref alphaEqualsOne);
+        SetAlpha(ref alphaEqualsOne);
     }
 
     void Update()
     {
-        if (gameObject.transform.position.y <= Y)
+        if (gameObject.transform.position.y <= deathHeight)
         {
             isDead = true;
         }
@@ -79,7 +79,7 @@ public class PlayerMovement : MonoBehaviour
             return;
         }
         PhysicsCheck();
-        MoveMent();
+        Movement();
         Jump();
     }
 
@@ -100,7 +100,7 @@ public class PlayerMovement : MonoBehaviour
             {
                 if (Input.GetTouch(0).position.y < Screen.height * 0.6f && GameManager.instance.isGoalShow == false && GameManager.instance.isPauseShow == false && isChange == true)
                 {
-                    SetAlphaAndCollision(ref alphaEqualsOne);
+                    SetAlpha(ref alphaEqualsOne);
                     isChange = false;
                 }
             }
@@ -114,9 +114,9 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles only the sprite alpha between 0 and 1; collision is not changed.
+    /// Toggles only the sprite alpha between 0 and 1.
     /// </summary>
-    void SetAlphaAndCollision(ref bool alphaEqualsOne){
+    void SetAlpha(ref bool alphaEqualsOne){
         float alpha;
 
         if (alphaEqualsOne)
@@ -142,7 +142,7 @@ public class PlayerMovement : MonoBehaviour
         dust.transform.position = transform.position + new Vector3(-0.1f, -0.2f, 0);
     }
 
-    void MoveMent()
+    void Movement()
     {
         // Velocity is set every physics step, so x is always exactly speed.
         rb.velocity = new Vector2(speed, rb.velocity.y);
