@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Switchs : MonoBehaviour
 {
-    private UnityEngine.Tilemaps.TilemapRenderer _t;
+    private UnityEngine.Tilemaps.TilemapRenderer _renderer;
     private UnityEngine.Tilemaps.TilemapCollider2D _coll;
     bool isChange = true;
     [SerializeField]
@@ -18,7 +18,7 @@ public class Switchs : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _t = GetComponent<UnityEngine.Tilemaps.TilemapRenderer>();
+        _renderer = GetComponent<UnityEngine.Tilemaps.TilemapRenderer>();
         _coll = GetComponent<UnityEngine.Tilemaps.TilemapCollider2D>();
         // Both branches toggle once, so the starting state is the opposite of the Inspector value.
         if (alphaEqualsOne == true)
@@ -68,13 +68,13 @@ public class Switchs : MonoBehaviour
             alphaEqualsOne = true;
         }
         Color objcolor;
-        objcolor.r = _t.material.color.r;
-        objcolor.g = _t.material.color.g;
-        objcolor.b = _t.material.color.b;
+        objcolor.r = _renderer.material.color.r;
+        objcolor.g = _renderer.material.color.g;
+        objcolor.b = _renderer.material.color.b;
         objcolor.a = alpha;
         // Setting through .material gives this renderer its own material, so other tilemaps are
         // left as they are.
-        _t.material.SetColor("_Color", objcolor);
+        _renderer.material.SetColor("_Color", objcolor);
         // The collider is tied to alpha: a faded platform cannot be stood on.
         _coll.enabled = isColl;
     }
