@@ -53,9 +53,9 @@ public class FXChange : MonoBehaviour
         }
     }
 
-    void SetFX(GameObject fx, Vector3 vector3){
+    void SetFX(GameObject fx, Vector3 offset){
         fx.SetActive(true);
         // Moves the effect to the player after enabling it, each time it is used.
-        fx.transform.position = charaIn.transform.position + vector3;
+        fx.transform.position = charaIn.transform.position + offset;
     }
 }
