@@ -34,7 +34,6 @@ public class CameraFollow : MonoBehaviour
             new Vector3(target.transform.position.x, cameraY, target.transform.position.z) + offset;
         // velocity is state that SmoothDamp carries between frames, so it must be left alone
         // between calls.
-        Vector3 smoothPos = Vector3.SmoothDamp(transform.position, targetPos, ref velocity, smoothTime);
-        transform.position = smoothPos;
+        transform.position = Vector3.SmoothDamp(transform.position, targetPos, ref velocity, smoothTime);
     }
 }
