@@ -15,6 +15,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material = new Material();
+
+        internal override void Cloned() => material = new Material { color = material.color };
     }
 
     public class SpriteRenderer : Renderer { }

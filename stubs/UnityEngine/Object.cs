@@ -58,8 +58,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         object value = f.GetValue(o);
-                        if (value is Material m) f.SetValue(o, new Material { color = m.color });
-                        else if (value != null && map.TryGetValue(value, out object mapped)) f.SetValue(o, mapped);
+                        if (value != null && map.TryGetValue(value, out object mapped)) f.SetValue(o, mapped);
                     }
             }
             if (copy.activeSelf) Engine.Activate(copy);
