@@ -123,7 +123,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Space, Escape, Return }
+    public enum KeyCode { None, Space, Escape }
 
     public struct Touch
     {

@@ -61,7 +61,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random random = new System.Random();
-        public static void InitState(int seed) => random = new System.Random(seed);
         public static float Range(float min, float max) => min + random.Next((1 << 24) + 1) / (float)(1 << 24) * (max - min);
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
     }
