@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: plain 2D physics with axis-aligned boxes.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -85,15 +86,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        static List<Collider2D> All()
-        {
-            var list = new List<Collider2D>();
-            foreach (GameObject go in Engine.objects)
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider2D col && col.enabled) list.Add(col);
-            return list;
-        }
+        static List<Collider2D> All() => Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
 
         internal static void Step(float dt)
         {
