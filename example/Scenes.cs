@@ -181,12 +181,11 @@ public static class Scenes
         return go;
     }
 
-    static T Box<T>(GameObject go, float width, float height, bool trigger = false) where T : Collider2D
+    static void Box<T>(GameObject go, float width, float height, bool trigger = false) where T : Collider2D
     {
         T box = go.AddComponent<T>();
         box.size = new Vector2(width, height);
         box.isTrigger = trigger;
-        return box;
     }
 
     static void Ground(GameObject room, float x, float width)
