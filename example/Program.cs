@@ -73,7 +73,7 @@ public static class Host
         }
     }
 
-    static void Frame(Touch[] touches, params KeyCode[] keys)
+    public static void Frame(Touch[] touches, params KeyCode[] keys)
     {
         Input.Set(touches, keys);
         Engine.RunFrame();

@@ -378,10 +378,7 @@ public class JobTests
     static void Hold(float x)
     {
         for (int i = 0; i < 80; i++)
-        {
-            Input.Set(new[] { new Touch { position = new Vector2(x, 100), phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary } });
-            Engine.RunFrame();
-        }
+            Host.Frame(new[] { new Touch { position = new Vector2(x, 100), phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary } });
     }
 
     [Fact]
